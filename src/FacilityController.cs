@@ -27,9 +27,9 @@ public class FacilityController : MonoBehaviour {
 	/// Only children tagged "facility" are removed, so other content such as capitalArea stays.
 	/// </summary>
 	public void buildFacilities() {
-		foreach (Transform n in Content.transform) {
-			if (n.tag == "facility") {
-				Destroy(n.gameObject);
+		foreach (Transform child in Content.transform) {
+			if (child.tag == "facility") {
+				Destroy(child.gameObject);
 			}
 		}
 

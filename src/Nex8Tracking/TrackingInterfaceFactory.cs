@@ -1,0 +1,14 @@
+namespace Nex8Tracking.Internal.Native
+{
+	/// <summary>
+	/// Picks the platform's tracking implementation. The native SDK is not part of this project,
+	/// so every platform gets the logging stand-in.
+	/// </summary>
+	public static class TrackingInterfaceFactory
+	{
+		public static ITracking CreateTrackingInterface()
+		{
+			return new LoggingTracking();
+		}
+	}
+}
