@@ -2,7 +2,8 @@ using UnityEngine;
 using System.Collections;
 
 /// <summary>
-/// Holds a target, a list of spans and a last-state flag, but the coroutine yields nothing.
+/// Every 0.1 s shows target while the time since start lies inside one of the spans (x to y
+/// seconds) and hides it otherwise, acting only when that changes.
 /// </summary>
 public class ActiveBySpan : MonoBehaviour {
 	
@@ -21,10 +22,19 @@ public class ActiveBySpan : MonoBehaviour {
 	
 	
 	IEnumerator Update01sec () {
-		
-		
-		return null;
-		
+		float start = Time.time;
+		while (true) {
+			float t = Time.time - start;
+			bool now = false;
+			foreach (Vector2 span in list) {
+				if (t >= span.x && t < span.y) { now = true; }
+			}
+			if (now != last) {
+				target.SetActive (now);
+				last = now;
+			}
+			yield return new WaitForSeconds (0.1f);
+		}
 	}
 	
 	

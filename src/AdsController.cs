@@ -63,9 +63,6 @@ public class AdsController : MonoBehaviour {
 		TapjoyIntegration.LoadVideoContent();
 	}
 
-	void Update () {
-	}
-
 	public void IconShow1() {
 		adIcon1.SetActive(true);
 	}

@@ -14,14 +14,18 @@ public class AppStringHelper : ScriptableObject
 
 	public static Hashtable LoadedData = null;
 	/// <summary>
-	/// Guarded by _init, so only the first call does any work.
+	/// Guarded by _init, so only the first call does any work: it runs load to its end, waiting
+	/// for the download.
 	/// </summary>
 	public static void init(){
 		if (_init) {
 			return;
 		}
 		_init = true;
-		load ();
+		IEnumerator e = load ();
+		while (e.MoveNext ()) {
+			while (!((WWW)e.Current).isDone) { }
+		}
 	}
 
 	/// <summary>

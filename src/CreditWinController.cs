@@ -5,17 +5,11 @@ public class CreditWinController : MonoBehaviour {
 
 	public Text creditText;
 
-	void Start () {
-	}
-
 	/// <summary>
 	/// Text 67 holds the credits; ':' marks a line break.
 	/// </summary>
 	public void Setup() {
 		creditText.text = TextData.MasterByID(67).text.Replace(":", "\r\n");
-	}
-
-	void Update () {
 	}
 
 	public void OnClickClose() {

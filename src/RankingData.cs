@@ -1,6 +1,7 @@
 using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
+using System.Linq;
 using LitJson;
 
 public class RankingData
@@ -26,11 +27,11 @@ public class RankingData
 
 	public static RankingData MasterByID(int id)
 	{
-		return null;
+		return Masters.Where (m => int.Parse (m.id) == id).FirstOrDefault ();
 	}
 
 	public RankingData GetNext()
 	{
-		return null;
+		return Masters.Where (m => int.Parse (m.id) > int.Parse (id)).OrderBy (m => int.Parse (m.id)).FirstOrDefault ();
 	}
 }

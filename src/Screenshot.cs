@@ -21,9 +21,6 @@ public class Screenshot : MonoBehaviour {
 		instance = this;
 	}
 
-	void Start () {
-	}
-
 	public void SSStart(bool shopHide) {
 		StartCoroutine(SSProcess(shopHide));
 	}

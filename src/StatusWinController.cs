@@ -36,7 +36,12 @@ public class StatusWinController : MonoBehaviour {
 		// 10,000,000 gives ticks, e.g. 60 becomes 600,000,000 ticks.
 		System.DateTime time = new System.DateTime(userData.data.firstCookieTime*10000000);
 		firstCookieTimeText.text = time.ToString("yyyy/MM/dd HH:mm:ss");
-		totalClickMakeCountText.text = string.Format("{0:#,0}",(ulong)userData.data.totalClickCount);
+		maxCookieText.text = string.Format("{0:#,0}",(ulong)userData.data.maxCookie);
+		totalClickMakeCountText.text = string.Format("{0:#,0}",(ulong)userData.data.totalClickMakeCount);
+		totalClickCountText.text = string.Format("{0:#,0}",userData.data.totalClickCount);
+		comeEnemyCountText.text = string.Format("{0:#,0}",userData.data.comeEnemyCount);
+		repelEnemyCountText.text = string.Format("{0:#,0}",userData.data.repelEnemyCount);
+		lostCookieCountText.text = string.Format("{0:#,0}",userData.data.lostCookieCount);
 	
 	}
 

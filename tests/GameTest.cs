@@ -22,13 +22,14 @@ public abstract class GameTest : IDisposable {
 
 	// The scripts keep their state in statics (instance, Masters) and the SDK stand-ins keep their
 	// handlers and open dialogs: a new start in the same process forgets them, as a new process would.
-	static void ResetStatics() {
+	protected static void ResetStatics() {
 		const BindingFlags all = BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic;
 		foreach (Type t in typeof(Main).Assembly.GetTypes().Concat(typeof(DialogManager).Assembly.GetTypes())) {
 			if (t.IsGenericTypeDefinition) continue;
+			bool game = t.Assembly == typeof(Main).Assembly;
 			foreach (FieldInfo f in t.GetFields(all)) {
-				if (f.IsLiteral || f.IsInitOnly) continue;
-				if (f.FieldType == t || f.FieldType == t.MakeArrayType() || typeof(Delegate).IsAssignableFrom(f.FieldType)) f.SetValue(null, null);
+				if (f.IsLiteral || f.IsInitOnly || !(game || typeof(Delegate).IsAssignableFrom(f.FieldType))) continue;
+				f.SetValue(null, f.FieldType.IsValueType ? Activator.CreateInstance(f.FieldType) : null);
 			}
 		}
 		((System.Collections.IList)typeof(DialogManager).GetField("open", all).GetValue(null)).Clear();

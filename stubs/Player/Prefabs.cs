@@ -17,6 +17,11 @@ namespace Player {
 			return B.Make<T>(name, null, "window");
 		}
 
+		/// <summary>The message a tutorial window shows (the prefab's own text).</summary>
+		static void Say(GameObject win, string text) {
+			B.Child<Text>(win, "message").text = text;
+		}
+
 		public static void Register() {
 			// falling coins (world space)
 			Reg("FallCoin", () => { GameObject g = B.Go("FallCoin"); g.AddComponent<SpriteRenderer>(); g.AddComponent<Coin>(); return g; });
@@ -105,7 +110,11 @@ namespace Player {
 			});
 			Reg("EnemyWindow", () => Win<EnemyWinController>("EnemyWindow").gameObject);
 			Reg("PurchaseWindow", () => Win<PurchaseWindow>("PurchaseWindow").gameObject);
-			Reg("ShowCMDialog", () => Win<ShowCMDialog>("ShowCMDialog").gameObject);
+			Reg("ShowCMDialog", () => {
+				ShowCMDialog w = Win<ShowCMDialog>("ShowCMDialog");
+				B.Child<Text>(w.gameObject, "message").text = "動画を見ると1分間タップ10倍！見ますか？";
+				return w.gameObject;
+			});
 			Reg("CreditWin", () => Win<CreditWinController>("CreditWin").gameObject);
 			Reg("ShopOpenWin", () => Win<ClickToDestroy>("ShopOpenWin").gameObject);
 			Reg("rankingOpenWin", () => Win<ClickToDestroy>("rankingOpenWin").gameObject);
@@ -127,7 +136,8 @@ namespace Player {
 			Reg("Tutorial1", () => {
 				Tutorial1 t = B.Go("Tutorial1").AddComponent<Tutorial1>();
 				t.Allow = B.Go("Allow", t.gameObject, "finger", false);
-				return B.Wire(t).gameObject;
+				Say(B.Wire(t).win, "ようこそ！まん中のコインをタップするとお金が増えるよ。\n20円ためてみよう！");
+				return t.gameObject;
 			});
 			Reg("Tutorial2", () => {
 				Tutorial2 t = B.Go("Tutorial2").AddComponent<Tutorial2>();
@@ -135,6 +145,8 @@ namespace Player {
 				t.btn1Obj = B.Go("btn1Obj", t.win1, null, false);
 				t.win2 = B.Go("win2", t.gameObject, null, false);
 				t.btn2Obj = B.Go("btn2Obj", t.win2, null, false);
+				Say(t.win1, "お金がたまったね！\n貯金箱をタップしてタップ力を上げよう。");
+				Say(t.win2, "タップ力が上がったよ！\nタップするたびにたくさん稼げるね。");
 				t.Allow = B.Go("Allow", t.gameObject, "finger", false);
 				t.finger = B.Go("finger", t.gameObject, "finger");
 				return t.gameObject;
@@ -142,28 +154,34 @@ namespace Player {
 			Reg("Tutorial3", () => {
 				Tutorial3 t = B.Go("Tutorial3").AddComponent<Tutorial3>();
 				t.Allow = B.Go("Allow", t.gameObject, "finger", false);
-				return B.Wire(t).gameObject;
+				Say(B.Wire(t).win1, "お客さんが来ちゃった！\nお客さんをタップして帰ってもらおう。");
+				return t.gameObject;
 			});
 			Reg("Tutorial4", () => {
 				Tutorial4 t = B.Go("Tutorial4").AddComponent<Tutorial4>();
 				t.Allow = B.Go("Allow", t.gameObject, "finger", false);
 				t.Finger1 = B.Go("Finger1", t.gameObject, "finger", false);
-				return B.Wire(t).gameObject;
+				Say(B.Wire(t).win, "もらったお金でお店を建てよう！\nお店は自動でお金を稼いでくれるよ。");
+				return t.gameObject;
 			});
 			Reg("Tutorial5", () => {
 				Tutorial5 t = B.Go("Tutorial5").AddComponent<Tutorial5>();
 				t.win3 = B.Go("win3", t.gameObject, null, false);
 				t.userName = B.Child<InputField>(t.win3, "userName");
-				return B.Wire(t).gameObject;
+				Say(B.Wire(t).win0, "お店が建ったね！\nさいごにあなたの名前を教えてね。");
+				Say(t.win3, "名前を入力してOKを押してね。");
+				return t.gameObject;
 			});
 			Reg("Tutorial6", () => {
 				Tutorial6 t = B.Go("Tutorial6").AddComponent<Tutorial6>();
 				t.button = B.Go("button", t.gameObject, null, false);
+				Say(t.gameObject, "お金がたまったらお店を建てよう！\nお店が多いほど自動でお金が増えるよ。");
 				return t.gameObject;
 			});
 			Reg("Tutorial800", () => {
 				Tutorial800 t = B.Go("Tutorial800").AddComponent<Tutorial800>();
 				t.buttonObj = B.Go("buttonObj", t.gameObject, null, false);
+				Say(t.gameObject, "フィーバータイム！\n10秒間、タップで稼げるお金が10倍になるよ！");
 				return t.gameObject;
 			});
 			Reg("FrontTapGuard", () => { GameObject g = B.Go("FrontTapGuard"); g.AddComponent<FrontTapGuard>(); return g; });

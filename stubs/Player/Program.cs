@@ -30,10 +30,10 @@ namespace Player {
 
 		/// <summary>
 		/// Scene "Init" has nothing to act on (it loads the save, then opens "Main"): commands other
-		/// than quit wait for the scene it opens.
+		/// than quit wait for the scene it opens and its first frame (its Starts fill the screen).
 		/// </summary>
 		public static bool Ready(string line) {
-			return Engine.SceneName != "Init" || line.Trim() == "quit";
+			return Engine.SceneName != "Init" && Engine.FrameCount > Engine.SceneFrame || line.Trim() == "quit";
 		}
 
 		/// <summary>Runs the command with fixed frames and returns the screen.</summary>

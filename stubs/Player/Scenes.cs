@@ -121,6 +121,7 @@ namespace Player {
 			main.Housha = housha;
 			main.homeBadge = B.Go("homeBadge", ui, null, false);
 			main.itemBadge = B.Go("itemBadge", ui, null, false);
+			main.shareBoostAvailMinutes = 60;
 			B.Wire(main);
 			B.Flash(main.nextCostText);
 
@@ -137,6 +138,7 @@ namespace Player {
 			// the video button
 			ShowVideoButton svb = B.Go("ShowVideoButton", ui).AddComponent<ShowVideoButton>();
 			svb.videoButton = B.Go("videoButton", svb.gameObject, null, false);
+			B.Child<Text>(svb.videoButton, "label").text = "動画を見てタップ10倍！";
 
 			// shop and status windows, closed at start
 			GameObject shop = B.Go("ShopWindow", ui, null, false);
@@ -159,6 +161,7 @@ namespace Player {
 			rank.proccessing = B.Go("proccessing", rank.gameObject);
 			rank.proccessing.AddComponent<Proccessing>();
 			rank.errorMsgWin = B.Go("errorMsgWin", rank.gameObject, null, false);
+			B.Go("errorMsgText", rank.errorMsgWin).AddComponent<Text>().text = "通信エラー：ランキングを読み込めませんでした";
 			B.Wire(rank);
 			EnemyHistoryController hist = B.Go("EnemyHistoryController", status).AddComponent<EnemyHistoryController>();
 			hist.historyItem = new GameObject[4];
@@ -169,6 +172,9 @@ namespace Player {
 				hist.historyItem[i] = hi.gameObject;
 			}
 			B.Make<AppReviewController>("AppReviewController", status);
+			OpenURLClick review = B.Go("OpenURLClick", status).AddComponent<OpenURLClick>();
+			review.platform = new[] { RuntimePlatform.Android };
+			review.url = new[] { "https://store.android.example/review" };
 			B.Go("RecommendController", status).AddComponent<RecommendController>();
 
 			// the bottom buttons: main, shop, status, share

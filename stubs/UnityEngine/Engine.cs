@@ -31,12 +31,15 @@ namespace UnityEngine {
 		static string pendingScene;
 		static int buildDepth;
 		static bool touchPending;
+		static bool background;	// paused: the player runs no frames while the app is in the background
 
 		public static bool Building { get { return buildDepth > 0; } }
 		public static bool QuitRequested { get; internal set; }
 		public static float Time { get { return UnityEngine.Time.time; } }
 		public static int FrameCount { get; private set; }
 		public static string SceneName { get; private set; }
+		/// <summary>The frame in which the current scene was loaded.</summary>
+		public static int SceneFrame { get; private set; }
 		public static IEnumerable<GameObject> Roots { get { return roots.Where(r => !r.destroyed).ToList(); } }
 
 		public static void RegisterScene(string name, Action build) { scenes[name] = build; }
@@ -46,7 +49,7 @@ namespace UnityEngine {
 		public static void Reset() {
 			scenes.Clear(); prefabs.Clear(); templates.Clear(); roots.Clear(); behaviours.Clear();
 			routines.Clear(); doomed.Clear(); posted.Clear(); built.Clear();
-			pendingScene = null; buildDepth = 0; touchPending = false; QuitRequested = false; FrameCount = 0;
+			pendingScene = null; buildDepth = 0; touchPending = false; QuitRequested = false; FrameCount = 0; background = false;
 			UnityEngine.Time.Reset();
 			Input.mousePosition = Vector3.zero; Input.mouseDown = false;
 			Application.Reset();
@@ -57,6 +60,7 @@ namespace UnityEngine {
 			foreach (GameObject r in roots.ToList()) if (!r.keepOnLoad) DestroyNow(r);
 			if (!scenes.TryGetValue(name, out Action build)) { Debug.LogError("Scene '" + name + "' is not registered"); return; }
 			SceneName = name;
+			SceneFrame = FrameCount;
 			List<GameObject> made = Build(build);
 			foreach (GameObject g in made) if (g.transform.parent == null) Activate(g);
 		}
@@ -177,6 +181,7 @@ namespace UnityEngine {
 		public static void Touch(Vector3 screenPos) { Input.mousePosition = screenPos; touchPending = true; }
 
 		public static void Frame(float dt) {
+			if (background) return;
 			FrameCount++;
 			UnityEngine.Time.Advance(dt);
 			Input.mouseDown = touchPending;
@@ -204,6 +209,7 @@ namespace UnityEngine {
 		static bool Live(MonoBehaviour mb) { return !mb.destroyed && mb.enabled && mb.gameObject.activeInHierarchy; }
 
 		public static void Pause(bool paused) {
+			background = paused;
 			foreach (MonoBehaviour mb in behaviours.ToList()) if (Live(mb)) Call(mb, "OnApplicationPause", paused);
 		}
 		public static void Quit() {
