@@ -24,7 +24,7 @@ public class AppStringHelper : ScriptableObject
 		_init = true;
 		IEnumerator e = load ();
 		while (e.MoveNext ()) {
-			while (!((WWW)e.Current).isDone) { }
+			while (!((WWW)e.Current).isDone) { System.Threading.Thread.Sleep (10); }
 		}
 	}
 

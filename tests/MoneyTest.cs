@@ -59,7 +59,7 @@ public class MoneyTest : GameTest {
 
 	[Fact]
 	public void PigLooksNewAtLevel100() {
-		Play(1000, 0, s => { s.tapItemLevel = 99; s.clickMakeCount = 60; s.tapItemPrice = 840; s.currentCookieCount = 1000; });
+		Play(1000, 0, s => { s.tapItemLevel = 99; s.clickMakeCount = 60; s.tapItemPrice = 840; });
 		Do("click PiggyBank OnClickTapLevelUp");
 		Assert.Equal("Chokinbako1", PiggyBank.instance.pigImage.sprite.name);
 		Do("wait 4");

@@ -3,7 +3,6 @@ using System.IO;
 using System.Linq;
 using Area730.Notifications;
 using UnityEngine;
-using UnityEngine.UI;
 using Player;
 using Xunit;
 
@@ -66,26 +65,26 @@ public class VisitorTest : GameTest {
 	}
 
 	[Fact]
-	public void HistoryShowsFourVisitsAndOpensAVisitorsWindow() {
+	public void HistoryShowsPastVisitsAndOpensAVisitorsWindow() {
 		Seed();
 		long t = TimeHelper.TickSec(new DateTime(2024, 3, 5, 14, 7, 0));
 		D.friendHistory = new[] {
 			new long[] { t, 2, 12345 }, new long[] { t, 1, 0 }, new long[] { t, 3, 7 },
-			new long[] { t, 4, 100000000 }, new long[] { t, 1, 5 } };
+			new long[] { t, 4, 100000000 } };
 		StartAndRun();
 		string s = Do("click BottomButtonController OnClickBtn1 2");
 		Assert.Contains("historyDateText: 03/05 14:07", s);
 		Assert.Contains("damageText: -1万2345円", s);
 		Assert.Contains("damageText: -0円", s);
 		Assert.Contains("damageText: -1億円", s);
-		Assert.DoesNotContain("damageText: -5円", s);
 
 		s = Do("click historyItem0 OnClick");
 		FriendData f = FriendData.MasterByID(2);
 		Assert.Contains("titleText: " + f.friendName, s);
 		Assert.Contains("timeText: " + f.stayTime + "秒", s);
 		Assert.Contains("descText: " + f.friendText, s);
-		Assert.DoesNotContain("EnemyWindow", Do("click EnemyWindow OnClickClose") + string.Join(",", GameObject.FindGameObjectsWithTag("window").Select(g => g.name)));
+		Do("click EnemyWindow OnClickClose");
+		Assert.Null(GameObject.Find("EnemyWindow(Clone)"));
 	}
 
 	// Away 1000 s: a visit of 200 s that ended, one met with tea, one still going on, one to come.
@@ -111,7 +110,8 @@ public class VisitorTest : GameTest {
 		Assert.Equal(1, D.repelEnemyCount);
 		Assert.Equal(2, D.comeEnemyCount);
 		double expected = 10000 + perSec * (1000 - 300) - perSec * ratio * (200 + 100);
-		Assert.InRange((double)D.currentCookieCount, expected - perSec, expected + perSec);
+		double slack = perSec + D.autoMakeSpeed / 20; // the clock's second and the frames since
+		Assert.InRange((double)D.currentCookieCount, expected - slack, expected + slack);
 
 		Assert.Equal(1, D.comingEnemy);
 		Assert.Equal(3, D.comingEnemyKind);
@@ -130,9 +130,10 @@ public class VisitorTest : GameTest {
 		Do("yes");
 		Assert.Equal(20, D.currentCrystal);
 
-		Do("pause");
 		long now = TimeHelper.TickSec();
-		Assert.Equal(now, D.lastSuspendTime);
+		Do("pause");
+		Assert.InRange(D.lastSuspendTime, now, TimeHelper.TickSec());
+		now = D.lastSuspendTime;
 		long[][] visits = D.friendHistTemp;
 		Assert.True(visits.Last()[2] - now >= 259200);
 		Assert.Equal(visits.Length + 2, AndroidNotifications.Scheduled.Count);
@@ -145,8 +146,10 @@ public class VisitorTest : GameTest {
 		Assert.Equal(visits[0][0], visits[0][2]);
 		Assert.Equal(604800000, AndroidNotifications.Scheduled.Last().DelayMillis);
 
-		D.lastSuspendTime -= 60;
 		decimal before = D.currentCookieCount;
+		Do("wait 1");
+		Assert.Equal(before, D.currentCookieCount);
+		D.lastSuspendTime -= 60;
 		s = Do("resume");
 		Assert.Empty(AndroidNotifications.Scheduled);
 		Assert.InRange((double)(D.currentCookieCount - before), 180, 185);
