@@ -69,6 +69,9 @@ public class RankingTest : GameTest, IDisposable {
 		Get("sendscore?uniqueKey=device-0001&userName=%E3%82%8F%E3%81%9F%E3%81%97&score=300");
 		Get("sendscore?uniqueKey=dev-b&userName=B&score=900");
 		Start();
+		Main.instance.StartCoroutine(RankingData.loadList(0));
+		Assert.True(SpinWait.SpinUntil(() => { Engine.Frame(Host.FixedDt); return RankingData.Masters != null; }, 10000));
+		Assert.Equal(new[] { "B", "わたし" }, Array.ConvertAll(RankingData.Masters, m => m.userName));
 		Do("click BottomButtonController OnClickBtn1 2");
 		string screen = Until("myRankText: 2位");
 		Assert.Contains("rank: 1位\nuserName: B\nCookieCount: 900円\nrank: 2位\nuserName: わたし\nCookieCount: 300円", screen);
