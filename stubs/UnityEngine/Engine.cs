@@ -13,7 +13,7 @@ namespace UnityEngine {
 		internal object waitFor;
 		internal int resumeFrame;
 		internal float resumeTime;
-		internal bool done, isInvoke;
+		internal bool done;
 		internal string method;
 	}
 
@@ -136,10 +136,10 @@ namespace UnityEngine {
 		}
 
 		// Called before an object leaves the active hierarchy: OnDisable, and its coroutines stop.
-		internal static void Deactivating(GameObject g, bool probeOnly = false, bool now = false) {
-			if (probeOnly || Building) return;
+		internal static void Deactivating(GameObject g) {
+			if (Building) return;
 			foreach (Transform t in g.transform.Subtree()) {
-				if (!t.gameObject.activeInHierarchy && !now) continue;
+				if (!t.gameObject.activeInHierarchy) continue;
 				foreach (MonoBehaviour mb in t.gameObject.components.OfType<MonoBehaviour>().ToList()) {
 					routines.RemoveAll(c => c.owner == mb);
 					if (mb.awoken && mb.enabled && !mb.destroyed) Call(mb, "OnDisable");
@@ -219,7 +219,6 @@ namespace UnityEngine {
 		internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine) {
 			Coroutine c = new Coroutine { owner = owner, method = routine?.GetType().Name.Split('>')[0].TrimStart('<') };
 			if (routine == null) { c.done = true; return c; }
-			c.isInvoke = c.method == "InvokeLater";
 			c.stack.Push(routine);
 			routines.Add(c);
 			Advance(c);
@@ -268,14 +267,16 @@ namespace UnityEngine {
 			}
 		}
 
-		internal static void Call(MonoBehaviour mb, string name, object arg = null) {
+		// Runs the behaviour's method of that name, public or not, if it has one (a returned IEnumerator runs as a coroutine).
+		internal static bool Call(MonoBehaviour mb, string name, object arg = null) {
 			MethodInfo m = FindMethod(mb.GetType(), name);
-			if (m == null) return;
+			if (m == null) return false;
 			ParameterInfo[] ps = m.GetParameters();
 			object r;
 			try { r = m.Invoke(mb, ps.Length == 1 ? new[] { ConvertArg(arg, ps[0].ParameterType) } : null); }
-			catch (TargetInvocationException e) { Debug.LogError(mb.GetType().Name + "." + name + ": " + e.InnerException); return; }
+			catch (TargetInvocationException e) { Debug.LogError(mb.GetType().Name + "." + name + ": " + e.InnerException); return true; }
 			if (r is IEnumerator e2) mb.StartCoroutine(e2);
+			return true;
 		}
 
 		internal static object ConvertArg(object v, Type t) {

@@ -85,7 +85,7 @@ namespace UnityEngine {
 		public void StopCoroutine(string method) { Engine.StopCoroutines(this, c => c.method == method); }
 		public void StopAllCoroutines() { Engine.StopCoroutines(this, c => true); }
 		public void Invoke(string method, float time) { StartCoroutine(InvokeLater(method, time)); }
-		public void CancelInvoke() { Engine.StopCoroutines(this, c => c.isInvoke); }
+		public void CancelInvoke() { Engine.StopCoroutines(this, c => c.method == "InvokeLater"); }
 		IEnumerator InvokeLater(string method, float time) {
 			yield return new WaitForSeconds(time);
 			Engine.Call(this, method);
@@ -148,18 +148,8 @@ namespace UnityEngine {
 		public void SendMessage(string method, object value) { SendMessage(method, value, SendMessageOptions.RequireReceiver); }
 		public void SendMessage(string method, object value, SendMessageOptions options) {
 			bool found = false;
-			foreach (Component c in components.ToArray()) {
-				if (c.destroyed || !(c is MonoBehaviour)) continue;
-				MethodInfo m = Engine.FindMethod(c.GetType(), method);
-				if (m == null) continue;
-				found = true;
-				ParameterInfo[] ps = m.GetParameters();
-				object arg = ps.Length == 1 ? Engine.ConvertArg(value, ps[0].ParameterType) : null;
-				object r;
-				try { r = m.Invoke(c, ps.Length == 1 ? new[] { arg } : null); }
-				catch (TargetInvocationException e) { Debug.LogError(c.GetType().Name + "." + method + ": " + e.InnerException); continue; }
-				if (r is IEnumerator e2) ((MonoBehaviour)c).StartCoroutine(e2);
-			}
+			foreach (MonoBehaviour mb in components.OfType<MonoBehaviour>().ToList())
+				if (!mb.destroyed) found |= Engine.Call(mb, method, value);
 			if (!found && options == SendMessageOptions.RequireReceiver) Debug.LogError("SendMessage " + method + " has no receiver on " + name);
 		}
 
@@ -197,16 +187,12 @@ namespace UnityEngine {
 		public void SetParent(Transform p, bool worldPositionStays) {
 			Vector3 world = position;
 			bool wasActive = gameObject.activeInHierarchy;
-			if (wasActive && !Engine.Building) Engine.Deactivating(gameObject, true);
+			if (wasActive && p != null && !p.gameObject.activeInHierarchy) Engine.Deactivating(gameObject);
 			if (parentT != null) parentT.children.Remove(this); else Engine.RemoveRoot(gameObject);
 			parentT = p;
 			if (p != null) p.children.Add(this); else Engine.AddRoot(gameObject);
 			if (worldPositionStays) position = world;
-			bool nowActive = gameObject.activeInHierarchy;
-			if (!Engine.Building) {
-				if (wasActive && !nowActive) Engine.Deactivating(gameObject, false, true);
-				if (!wasActive && nowActive) Engine.Activate(gameObject);
-			}
+			if (!wasActive) Engine.Activate(gameObject);
 		}
 		public void SetAsFirstSibling() { SetSibling(0); }
 		public void SetAsLastSibling() { SetSibling(int.MaxValue); }
