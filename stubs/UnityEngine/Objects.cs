@@ -32,17 +32,9 @@ namespace UnityEngine {
 		public static Object Instantiate(Object original) { return Engine.Instantiate(original, null, null); }
 		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) { return Engine.Instantiate(original, position, rotation); }
 		public static T Instantiate<T>(T original) where T : Object { return (T)Engine.Instantiate(original, null, null); }
-		public static T FindObjectOfType<T>() where T : Object {
-			return Engine.AllActive().SelectMany(g => g.components).OfType<T>().FirstOrDefault();
-		}
 	}
 
-	public class ScriptableObject : Object {
-		public static T CreateInstance<T>() where T : ScriptableObject, new() { return new T(); }
-	}
-
-	public enum SendMessageOptions { RequireReceiver, DontRequireReceiver }
-	public enum Space { World, Self }
+	public class ScriptableObject : Object { }
 
 	public class Component : Object {
 		public GameObject gameObject { get; internal set; }
@@ -51,8 +43,6 @@ namespace UnityEngine {
 		public string tag { get { return gameObject.tag; } set { gameObject.tag = value; } }
 		public T GetComponent<T>() { return gameObject.GetComponent<T>(); }
 		public Component GetComponent(Type t) { return gameObject.GetComponent(t); }
-		public T GetComponentInChildren<T>() { return gameObject.GetComponentInChildren<T>(); }
-		public T[] GetComponentsInChildren<T>() { return gameObject.GetComponentsInChildren<T>(); }
 		public bool CompareTag(string t) { return gameObject.tag == t; }
 		public void SendMessage(string method) { gameObject.SendMessage(method); }
 		public void SendMessage(string method, object value) { gameObject.SendMessage(method, value); }
@@ -69,7 +59,6 @@ namespace UnityEngine {
 					Engine.Call(mb, value ? "OnEnable" : "OnDisable");
 			}
 		}
-		public bool isActiveAndEnabled { get { return isEnabled && gameObject.activeInHierarchy; } }
 	}
 
 	public class MonoBehaviour : Behaviour {
@@ -90,7 +79,6 @@ namespace UnityEngine {
 			yield return new WaitForSeconds(time);
 			Engine.Call(this, method);
 		}
-		public static void print(object message) { Debug.Log(message); }
 	}
 
 	public sealed class GameObject : Object {
@@ -98,7 +86,6 @@ namespace UnityEngine {
 		internal bool activeSelfFlag = true, keepOnLoad, template;
 		internal string prefabName;
 		public string tag { get; set; } = "Untagged";
-		public int layer { get; set; }
 		public Transform transform { get; }
 		public GameObject gameObject { get { return this; } }
 
@@ -138,35 +125,18 @@ namespace UnityEngine {
 		public T GetComponent<T>() { return components.Where(c => !c.destroyed).OfType<T>().FirstOrDefault(); }
 		public Component GetComponent(Type t) { return components.FirstOrDefault(c => !c.destroyed && t.IsInstanceOfType(c)); }
 		public T[] GetComponents<T>() { return components.Where(c => !c.destroyed).OfType<T>().ToArray(); }
-		public T GetComponentInChildren<T>() { return GetComponentsInChildren<T>().FirstOrDefault(); }
-		public T[] GetComponentsInChildren<T>() {
-			return transform.Subtree().Where(t => t.gameObject.activeInHierarchy || t == transform).SelectMany(t => t.gameObject.components).Where(c => !c.destroyed).OfType<T>().ToArray();
-		}
 		public bool CompareTag(string t) { return tag == t; }
 
-		public void SendMessage(string method) { SendMessage(method, null, SendMessageOptions.RequireReceiver); }
-		public void SendMessage(string method, object value) { SendMessage(method, value, SendMessageOptions.RequireReceiver); }
-		public void SendMessage(string method, object value, SendMessageOptions options) {
+		public void SendMessage(string method) { SendMessage(method, null); }
+		public void SendMessage(string method, object value) {
 			bool found = false;
 			foreach (MonoBehaviour mb in components.OfType<MonoBehaviour>().ToList())
 				if (!mb.destroyed) found |= Engine.Call(mb, method, value);
-			if (!found && options == SendMessageOptions.RequireReceiver) Debug.LogError("SendMessage " + method + " has no receiver on " + name);
+			if (!found) Debug.LogError("SendMessage " + method + " has no receiver on " + name);
 		}
 
-		public static GameObject Find(string name) {
-			if (name.Contains("/")) {
-				string[] parts = name.Trim('/').Split('/');
-				foreach (GameObject root in Engine.AllActive().Where(g => g.transform.parent == null && g.name == parts[0])) {
-					Transform t = root.transform.Find(string.Join("/", parts.Skip(1)));
-					if (parts.Length == 1) return root;
-					if (t != null && t.gameObject.activeInHierarchy) return t.gameObject;
-				}
-				return null;
-			}
-			return Engine.AllActive().FirstOrDefault(g => g.name == name);
-		}
+		public static GameObject Find(string name) { return Engine.AllActive().FirstOrDefault(g => g.name == name); }
 		public static GameObject FindWithTag(string tag) { return Engine.AllActive().FirstOrDefault(g => g.tag == tag); }
-		public static GameObject FindGameObjectWithTag(string tag) { return FindWithTag(tag); }
 		public static GameObject[] FindGameObjectsWithTag(string tag) { return Engine.AllActive().Where(g => g.tag == tag).ToArray(); }
 	}
 
@@ -180,7 +150,6 @@ namespace UnityEngine {
 		public Transform parent { get { return parentT; } set { SetParent(value, true); } }
 		public Transform root { get { Transform t = this; while (t.parentT != null) t = t.parentT; return t; } }
 		public int childCount { get { return children.Count; } }
-		public Transform GetChild(int i) { return children[i]; }
 		public IEnumerator GetEnumerator() { return children.ToList().GetEnumerator(); }
 
 		public void SetParent(Transform p) { SetParent(p, true); }
@@ -195,21 +164,11 @@ namespace UnityEngine {
 			if (!wasActive) Engine.Activate(gameObject);
 		}
 		public void SetAsFirstSibling() { SetSibling(0); }
-		public void SetAsLastSibling() { SetSibling(int.MaxValue); }
-		public void SetSiblingIndex(int i) { SetSibling(i); }
 		void SetSibling(int i) {
 			List<Transform> list = parentT != null ? parentT.children : null;
 			if (list == null) { Engine.MoveRoot(gameObject, i); return; }
 			list.Remove(this);
 			list.Insert(Math.Min(i, list.Count), this);
-		}
-		public Transform Find(string path) {
-			Transform t = this;
-			foreach (string part in path.Split('/')) {
-				t = t.children.FirstOrDefault(c => c.name == part);
-				if (t == null) return null;
-			}
-			return t;
 		}
 		internal IEnumerable<Transform> Subtree() {
 			yield return this;
@@ -222,15 +181,9 @@ namespace UnityEngine {
 		}
 		public Quaternion rotation { get { return localRotation; } set { localRotation = value; } }
 		public Vector3 eulerAngles { get { return localRotation.eulerAngles; } set { localRotation = Quaternion.Euler(value); } }
-		public Vector3 localEulerAngles { get { return eulerAngles; } set { eulerAngles = value; } }
-		public Vector3 lossyScale { get { return localScale; } }
 		public void Rotate(Vector3 euler) { eulerAngles = eulerAngles + euler; }
-		public void Rotate(Vector3 euler, Space space) { Rotate(euler); }
 		public void Rotate(float x, float y, float z) { Rotate(new Vector3(x, y, z)); }
-		public void Translate(Vector3 d) { localPosition = localPosition + d; }
 	}
-
-	public class RectTransform : Transform { }
 
 	[AttributeUsage(AttributeTargets.Class)] public class ExecuteInEditMode : Attribute { }
 }

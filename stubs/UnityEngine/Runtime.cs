@@ -12,9 +12,8 @@ namespace UnityEngine {
 	public static class Time {
 		public static float deltaTime { get; private set; }
 		public static float time { get; private set; }
-		public static float unscaledDeltaTime { get; private set; }
 		public static float timeScale { get; set; } = 1f;
-		internal static void Advance(float dt) { unscaledDeltaTime = dt; deltaTime = dt * timeScale; time += deltaTime; }
+		internal static void Advance(float dt) { deltaTime = dt * timeScale; time += deltaTime; }
 		internal static void Reset() { deltaTime = 0; time = 0; timeScale = 1f; }
 	}
 
@@ -83,7 +82,7 @@ namespace UnityEngine {
 
 	public class Collider2D : Behaviour {
 		public Vector2 offset { get; set; }
-		public Vector2 size { get; set; } = Vector2.one;
+		public Vector2 size { get; set; } = new Vector2(1, 1);
 		internal bool Holds(Vector2 p) {
 			Vector3 c = transform.position + (Vector3)offset, s = transform.localScale;
 			return Math.Abs(p.x - c.x) <= size.x * Math.Abs(s.x) / 2f && Math.Abs(p.y - c.y) <= size.y * Math.Abs(s.y) / 2f;
