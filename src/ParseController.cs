@@ -135,7 +135,7 @@ public class ParseController : MonoBehaviour
 		
 		userData.data.maxCookie = decimal.Parse(parseUserData.Get<string>("maxCookie"));
 		userData.data.firstCookieTime = parseUserData.Get<long>("firstCookieTime");
-		userData.data.totalClickMakeCount = parseUserData.Get<long>("totalClickMakeCount");
+		userData.data.totalClickMakeCount = decimal.Parse(parseUserData.Get<string>("totalClickMakeCount"));
 		userData.data.totalClickCount = parseUserData.Get<long>("totalClickCount");
 		
 		Debug.Log("eeeeeeeeeeeeeeeeeeeeeeee");
@@ -170,6 +170,7 @@ public class ParseController : MonoBehaviour
 			}
 		}
 		userData.data.friendHistory = histList.ToArray();
+		userData.data.friendHistTemp = new long[][]{new long[0]};
 		
 		Debug.Log("eeee444444444444444444444444444");
 		

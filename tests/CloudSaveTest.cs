@@ -31,7 +31,7 @@ public class CloudSaveTest : GameTest {
 		d.currentCrystal = 7;
 		d.clickMakeCount = 42;
 		d.userName = "はなこ";
-		d.totalClickMakeCount = 99;
+		d.totalClickMakeCount = 42.5m; // a tap under the share boost leaves a fraction
 		d.friendHistory = new long[][] { new long[] { 200, 2, 50 }, new long[] { 100, 1, 40 }, new long[0] };
 		d.powerupItemLevel[2] = new int[] { 3, 3, 0, 0 };
 		d.capitalItemValue[3] = 1;
@@ -44,6 +44,12 @@ public class CloudSaveTest : GameTest {
 		Until(() => Record("device-0001") != null);
 		UserData.StoredData before = UserData.instance.data;
 		Assert.Equal("42", Record("device-0001")["clickMakeCount"]);
+		// backed up 10000 s ago, with facility 1 at level 10: 10 a second
+		ParseObject rec = Record("device-0001");
+		before.facilitiesLevel[0] = 10;
+		rec["facilitiesLevel"] = before.facilitiesLevel;
+		rec["lastSuspendTime"] = TimeHelper.TickSec() - 10000;
+		rec.SaveAsync().Wait();
 
 		// a new phone: no local save, the same device id
 		foreach (string f in Directory.GetFiles(dataDir).Where(f => !f.EndsWith("parse-store.json"))) File.Delete(f);
@@ -54,6 +60,8 @@ public class CloudSaveTest : GameTest {
 		Assert.Equal(Backed(before), Backed(UserData.instance.data));
 		Assert.Equal(2, UserData.instance.data.friendHistory.Length);
 		Do("show");
+		// the offline income since the backup: 10 × 0.03 × 10000
+		Assert.InRange(UserData.instance.data.currentCookieCount, 12345.5m + 3000, 12345.5m + 3100);
 		Assert.Null(GameObject.Find("Tutorial1(Clone)"));
 		Assert.Equal(999, UserData.instance.data.tutoProgress);
 	}

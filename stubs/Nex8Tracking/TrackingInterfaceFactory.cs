@@ -1,3 +1,4 @@
+// Stands in for the native tracking SDK's factory: every platform gets the logging stand-in (LoggingTracking).
 namespace Nex8Tracking.Internal.Native
 {
 	/// <summary>

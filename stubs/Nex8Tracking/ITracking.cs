@@ -1,3 +1,4 @@
+// Stands in for the native tracking SDK's interface: the calls that Tracker hands on to the platform's SDK.
 using System;
 
 namespace Nex8Tracking.Internal.Native
