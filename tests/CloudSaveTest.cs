@@ -43,9 +43,9 @@ public class CloudSaveTest : GameTest {
 		Host.Run(16);
 		Until(() => Record("device-0001") != null);
 		UserData.StoredData before = UserData.instance.data;
-		Assert.Equal("42", Record("device-0001")["clickMakeCount"]);
-		// backed up 10000 s ago, with facility 1 at level 10: 10 a second
 		ParseObject rec = Record("device-0001");
+		Assert.Equal("42", rec["clickMakeCount"]);
+		// backed up 10000 s ago, with facility 1 at level 10: 10 a second
 		before.facilitiesLevel[0] = 10;
 		rec["facilitiesLevel"] = before.facilitiesLevel;
 		rec["lastSuspendTime"] = TimeHelper.TickSec() - 10000;
