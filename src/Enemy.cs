@@ -59,6 +59,9 @@ public class Enemy : MonoBehaviour {
 		Run();
 		iTween.MoveTo(gameObject, iTween.Hash("x", 770.0f, "time", 0.5f, "islocal", true, "easetype", iTween.EaseType.linear));
 		yield return new WaitForSeconds(0.25f);
+		if (repelFlg) {
+			yield break;
+		}
 		UserData.instance.data.comingEnemy = 2;
 
 		PiggyBank.instance.ChangeFace(1);
@@ -69,9 +72,12 @@ public class Enemy : MonoBehaviour {
 		if (!repelFlg) {
 			float x = 260.0f;
 			// Paces between x = 260 and x = 760, because 1020 - 260 = 760. It faces right on the
-			// way to 760 and left on the way to 260. The loop never exits; moves and coin losses
-			// only stop when attackFlg is cleared and the object is destroyed.
+			// way to 760 and left on the way to 260. The loop ends once the enemy is repelled, so
+			// it no longer turns the fleeing enemy around.
 			while(true) {
+				if (repelFlg) {
+					yield break;
+				}
 				if (x > 510.0f) {
 					Right();
 				}
@@ -98,10 +104,10 @@ public class Enemy : MonoBehaviour {
 		Run();
 		iTween.MoveTo(gameObject, iTween.Hash("x", 260.0f, "time", 1.0f, "islocal", true, "easetype", iTween.EaseType.linear));
 		yield return new WaitForSeconds(1.0f);
-		UserData.instance.data.comingEnemy = 2;
 		attackFlg = true;
 
 		if (!repelFlg) {
+			UserData.instance.data.comingEnemy = 2;
 			runFlg = false;
 			while(attackFlg) {
 				enemyImg.sprite = sprites[2];

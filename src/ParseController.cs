@@ -2,6 +2,7 @@ using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
+using System.Globalization;
 using Parse;
 
 public class ParseController : MonoBehaviour
@@ -95,7 +96,7 @@ public class ParseController : MonoBehaviour
 		string[] ar = parseUserData.Get<string>(colName).Split(',');
 		List<decimal> list = new List<decimal>();
 		foreach(var ar1 in ar){
-			list.Add(decimal.Parse(ar1));
+			list.Add(decimal.Parse(ar1, CultureInfo.InvariantCulture));
 		}
 		return list.ToArray();
 	}
@@ -110,7 +111,7 @@ public class ParseController : MonoBehaviour
 
 		userData.data.currentCookieCount = decimal.Parse(parseUserData.Get<string>("currentCookieCount"));		// 現在のクッキーカウント
 		userData.data.currentCrystal = parseUserData.Get<int>("currentCrystal");			// エナジー
-		userData.data.clickMakeCount = parseUserData.Get<int>("clickMakeCount"); 	// クッキー生産力
+		userData.data.clickMakeCount = decimal.Parse(parseUserData.Get<string>("clickMakeCount")); 	// クッキー生産力
 		userData.data.autoMakeSpeed = parseUserData.Get<double>("autoMakeSpeed"); 	// 自動量産力
 		
 		Debug.Log("aaaaaaaaaaaaaaaaaaa");
@@ -157,7 +158,7 @@ public class ParseController : MonoBehaviour
 		userData.data.friendHistory = new long[][]{new long[0]};
 		string[] hist = parseUserData.Get<string>("friendHistory").Split(':');
 		List<long[]> histList = new List<long[]>();
-		if (hist.Length >1){
+		if (hist.Length >0){
 			foreach(string h in hist){
 				if (h.IndexOf(",") != -1){
 					long[] h1 = new long[3];
@@ -244,6 +245,7 @@ public class ParseController : MonoBehaviour
 			.WhereEqualTo("UniqueKey", deviceId);
 		
 		query.FirstOrDefaultAsync().ContinueWith( task => {
+			uploading = false;
 
 			Debug.Log("********** result ==>"+task.Result);
 
@@ -267,12 +269,11 @@ public class ParseController : MonoBehaviour
 				
 				if ((t2.IsFaulted || t2.IsCanceled) && t2.Exception != null){
 					foreach (var e in t2.Exception.InnerExceptions){
-						ParseException pe = (ParseException)e;
-						Debug.Log("Parse CloudCallStr Error:  " + e.Message + ",  "+pe.Code);
+						ParseException pe = e as ParseException;
+						Debug.Log("Parse CloudCallStr Error:  " + e.Message + ",  "+(pe != null ? pe.Code.ToString() : e.GetType().Name));
 					}
 				}
 			});
-			uploading = false;
 		});
 
 		yield return null;
@@ -362,7 +363,7 @@ public class ParseController : MonoBehaviour
 			decimal d = userData.data.capitalItemValue[i];
 			string js = ",";
 			if (i == c-1) js = string.Empty;
-			capItems += d +js;
+			capItems += d.ToString(CultureInfo.InvariantCulture) +js;
 		}
 		
 		parseUserData["capitalItemValue"] = capItems;	// 超巨大バー獲得時のアイテムへのQP加算額

@@ -164,7 +164,8 @@ public class PiggyBank : MonoBehaviour {
         iTween.ScaleTo(this.gameObject, iTween.Hash(new object[] { "x", 1f , "time", 0.15f, "y",1f, "islocal", true,  "easetype", iTween.EaseType.linear }));
         yield return new WaitForSeconds(0.15f);
 
-        animFlg = false;
+        // A level-up started meanwhile keeps holding animFlg until it ends.
+        animFlg = pigLvupAnimFlg;
     }
 
     // upgrade button
@@ -422,7 +423,8 @@ public class PiggyBank : MonoBehaviour {
         yield return new WaitForSeconds(1f);
 
 
-        pigImage.sprite = Resources.Load<Sprite>("Chokinbako" + nextLevel);
+        pigImgName = "Chokinbako" + nextLevel;
+        pigImage.sprite = Resources.Load<Sprite>(pigImgName);
         pigImage.color = new Color(1,1,1,1);
         pigImage2.gameObject.SetActive(false);
         pigLevel = nextLevel;

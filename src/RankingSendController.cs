@@ -22,7 +22,7 @@ public class RankingSendController : MonoBehaviour {
 		uploadTime += Time.deltaTime; 
 		if (uploadTime > 30F) {
 			uploadTime = 0;
-			if (UserData.instance.data.tutoProgress >= 900) {
+			if (UserData.instance.data.tutoProgress >= 900 && !uploading) {
 				StartCoroutine (sendScore ());
 				uploading = true;
 			}
@@ -46,8 +46,9 @@ public class RankingSendController : MonoBehaviour {
 			UserData.instance.data.rankingCookie -=  sendScore;
 			UserData.Save ();
 			Debug.Log("###########Score Updload Complete ");
-			uploading = false;
 		}
+		uploading = false;
+		www.Dispose();
   
 	}
 

@@ -38,6 +38,7 @@ public class RankingWinController : MonoBehaviour {
   }
 
   public void Setup() {
+    StopAllCoroutines ();
     StartCoroutine (LoadTopRanking ());
   }
 
@@ -89,7 +90,7 @@ public class RankingWinController : MonoBehaviour {
     int rank = 1;
     float posY = -37f;
 
-    foreach (RankingData data in RankingData.Masters){
+    foreach (RankingData data in RankingData.Masters ?? new RankingData[0]){
 
       GameObject rankingItemObj = UGUITools.LoadAndAddChild( Content,"RankingItem");
  
@@ -145,6 +146,7 @@ public class RankingWinController : MonoBehaviour {
         myNameText.text =  UserData.instance.data.userName;
 			} else {
         ErrorProcess();
+        yield break;
 			}
 		}
     GC.Collect();

@@ -22,12 +22,16 @@ public class ShowCMDialog : MonoBehaviour {
 
     BGMManager.instance.Mute(true);
 
-    if (AdsController.instance.movieData.id == 0 ) {
+    if (AdsController.instance.movieData.id != 1 ) {
       Debug.Log("**************** Tapjoy優先****************");
       if (TapjoyIntegration.placementVideo != null && TapjoyIntegration.placementVideo.IsContentReady()) {
         TapjoyIntegration.showVideoContent();
       } else if (AdStirIntegration.instance != null && AdStirIntegration.instance.loaded) {
       AdStirIntegration.instance.Show ();
+      } else {
+        // No video to show: nothing would call back to lift these.
+        BGMManager.instance.Mute(false);
+        AdsController.instance.ShowVideoFlg = false;
       }
 
     } else if (AdsController.instance.movieData.id == 1 ) {
@@ -36,6 +40,9 @@ public class ShowCMDialog : MonoBehaviour {
         AdStirIntegration.instance.Show ();
       } else if (TapjoyIntegration.placementVideo != null && TapjoyIntegration.placementVideo.IsContentReady()) {
         TapjoyIntegration.showVideoContent();
+      } else {
+        BGMManager.instance.Mute(false);
+        AdsController.instance.ShowVideoFlg = false;
       }
     }
 

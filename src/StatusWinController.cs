@@ -63,9 +63,9 @@ public class StatusWinController : MonoBehaviour {
 
 	private void dataReset(){
 		ParseController.instance.deleteData();
-		// The coroutine runs on this object, which the scene reload right after may tear down
-		// before the request finishes.
-		StartCoroutine(DeleteRankingData());
+		// The coroutine runs on ParseController, which the scene reload right after keeps, so the
+		// request can finish.
+		ParseController.instance.StartCoroutine(DeleteRankingData());
 		// Setting tutoProgress to 0 replays the tutorial after the reload.
 		userData.data.tutoProgress = 0;
 		UserData.Save();

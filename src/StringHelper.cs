@@ -22,6 +22,7 @@ public class StringHelper : ScriptableObject
 		
 		// ハッシュ値を計算する
 		byte[] outputBytes = md5.ComputeHash(bytes);
+		md5.Dispose();
 		
 		// 16進数で表示
 		string outString = String.Empty;

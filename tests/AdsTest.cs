@@ -40,6 +40,19 @@ public class AdsTest : GameTest {
 	}
 
 	[Fact]
+	public void YesWhenNoVideoIsReadyAnyMoreLeavesTheMusicOn() {
+		Seed();
+		Start();
+		Do("wait 2");
+		Do("click ShowVideoButton OnClick");
+		TapjoyIntegration.placementVideo = null;
+		AdStirIntegration.instance.loaded = false;
+		Do("click ShowCMDialog OnClickYes");
+		Assert.Equal(1f, Bgm.volume);
+		Assert.False(AdsController.instance.ShowVideoFlg);
+	}
+
+	[Fact]
 	public void VideoButtonHidesUnansweredOrRefusedAndComesBackLater() {
 		Seed();
 		Start();

@@ -1,3 +1,4 @@
+using System;
 using System.IO;
 using System.Linq;
 using System.Text.Json;
@@ -22,8 +23,11 @@ public class CloudSaveTest : GameTest {
 			d.powerupItemLevel, d.capitalItemValue, d.teaItemLevel, d.teaset, d.rankingCookie, d.videoBoostLastDay });
 	}
 
-	[Fact]
-	public void BackupThenRestoreOnANewPhoneBringsEveryKindOfFieldBack() {
+	// The history as a new game leaves it after two visits, or as a restore leaves it after one.
+	[Theory]
+	[InlineData(3)]
+	[InlineData(1)]
+	public void BackupThenRestoreOnANewPhoneBringsEveryKindOfFieldBack(int historyEntries) {
 		UserData.ResetData();
 		UserData.StoredData d = UserData.instance.data;
 		d.tutoProgress = 999;
@@ -32,7 +36,7 @@ public class CloudSaveTest : GameTest {
 		d.clickMakeCount = 42;
 		d.userName = "はなこ";
 		d.totalClickMakeCount = 42.5m; // a tap under the share boost leaves a fraction
-		d.friendHistory = new long[][] { new long[] { 200, 2, 50 }, new long[] { 100, 1, 40 }, new long[0] };
+		d.friendHistory = new long[][] { new long[] { 200, 2, 50 }, new long[] { 100, 1, 40 }, new long[0] }.Take(historyEntries).ToArray();
 		d.powerupItemLevel[2] = new int[] { 3, 3, 0, 0 };
 		d.capitalItemValue[3] = 1;
 		d.teaItemLevel = new int[] { 1, 2, 0, 0 };
@@ -58,12 +62,26 @@ public class CloudSaveTest : GameTest {
 		Engine.Frame(Host.FixedDt);
 		Until(() => !ParseController.instance.restoreMode);
 		Assert.Equal(Backed(before), Backed(UserData.instance.data));
-		Assert.Equal(2, UserData.instance.data.friendHistory.Length);
+		Assert.Equal(Math.Min(historyEntries, 2), UserData.instance.data.friendHistory.Length);
 		Do("show");
 		// the offline income since the backup: 10 × 0.03 × 10000
 		Assert.InRange(UserData.instance.data.currentCookieCount, 12345.5m + 3000, 12345.5m + 3100);
 		Assert.Null(GameObject.Find("Tutorial1(Clone)"));
 		Assert.Equal(999, UserData.instance.data.tutoProgress);
+	}
+
+	[Fact]
+	public void BackupRetriesAfterAFailedQuery() {
+		UserData.ResetData();
+		UserData.instance.data.tutoProgress = 999;
+		UserData.Save();
+		Start();
+		string store = Path.Combine(dataDir, "parse-store.json");
+		File.WriteAllText(store, "not json"); // the cloud can't be read: the query fails
+		Host.Run(16);
+		File.Delete(store);
+		Host.Run(61);
+		Until(() => Record("device-0001") != null);
 	}
 
 	[Fact]

@@ -108,6 +108,7 @@ public class RankingTest : GameTest, IDisposable {
 		Do("click BottomButtonController OnClickBtn1 2");
 		if (silent) Do("wait 10.5");
 		Until("errorMsgText");
+		if (!silent) Assert.False(RankingWinController.instance.proccessing.activeSelf);
 		l.Stop();
 	}
 

@@ -64,6 +64,25 @@ public class VisitorTest : GameTest {
 		Assert.Equal(h[2], D.lostCookieCount);
 	}
 
+	// Tapped during its approach, the visitor stays repelled: a second tap later finds nothing to repel.
+	[Theory]
+	[InlineData(2)]
+	[InlineData(3)]
+	public void TapDuringTheApproachRepelsOnce(int kind) {
+		long now = TimeHelper.TickSec();
+		Seed();
+		D.friendHistTemp = new[] { new long[] { now, kind, now + 100, 0 } };
+		StartAndRun();
+		Do("click Enemy OnClick");
+		Do("wait 1.5");
+		Assert.NotEqual(2, D.comingEnemy);
+		Do("click Enemy OnClick");
+		Do("wait 3");
+		Assert.Null(GameObject.Find("Enemy"));
+		Assert.Single(D.friendHistory, h => h.Length > 0);
+		Assert.Equal(0, D.comingEnemy);
+	}
+
 	[Fact]
 	public void HistoryShowsPastVisitsAndOpensAVisitorsWindow() {
 		Seed();

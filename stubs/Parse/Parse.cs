@@ -88,7 +88,12 @@ namespace Parse
 			return Task.FromResult((T)found);
 		}
 
-		public Task<T> FirstOrDefaultAsync() { return Task.FromResult((T)ParseStore.Find(className, where, order)); }
+		// A failed query (the store can't be read) faults the task, as the client's does when offline.
+		public Task<T> FirstOrDefaultAsync()
+		{
+			try { return Task.FromResult((T)ParseStore.Find(className, where, order)); }
+			catch (Exception e) { return Task.FromException<T>(e); }
+		}
 	}
 
 	// The server's side: the whole store is one JSON object { className: [ { objectId, createdAt, updatedAt, fields } ] }.
