@@ -89,11 +89,7 @@ namespace Parse
 		}
 
 		// A failed query (the store can't be read) faults the task, as the client's does when offline.
-		public Task<T> FirstOrDefaultAsync()
-		{
-			try { return Task.FromResult((T)ParseStore.Find(className, where, order)); }
-			catch (Exception e) { return Task.FromException<T>(e); }
-		}
+		public Task<T> FirstOrDefaultAsync() { return ParseStore.Run(() => (T)ParseStore.Find(className, where, order)); }
 	}
 
 	// The server's side: the whole store is one JSON object { className: [ { objectId, createdAt, updatedAt, fields } ] }.
@@ -108,10 +104,12 @@ namespace Parse
 			}
 		}
 
-		internal static Task Run(Action a)
+		internal static Task Run(Action a) { return Run<object>(() => { a(); return null; }); }
+
+		internal static Task<T> Run<T>(Func<T> f)
 		{
-			try { a(); return Task.CompletedTask; }
-			catch (Exception e) { return Task.FromException(e); }
+			try { return Task.FromResult(f()); }
+			catch (Exception e) { return Task.FromException<T>(e); }
 		}
 
 		static JsonObject Load() { return File.Exists(FilePath) ? JsonNode.Parse(File.ReadAllText(FilePath)).AsObject() : new JsonObject(); }
