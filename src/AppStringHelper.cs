@@ -35,7 +35,7 @@ public class AppStringHelper : ScriptableObject
 	public static IEnumerator load(){
 		const char delimline = '}';
 		const char delimval = '{';
-		TextAsset txtast = (TextAsset)Resources.Load<TextAsset>( "Data/ReviewHelper" );
+		TextAsset txtast = Resources.Load<TextAsset>( "Data/ReviewHelper" );
 		if(txtast != null){
 			WWW w = new WWW(txtast.text);
 			yield return w;

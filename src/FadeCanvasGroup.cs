@@ -22,9 +22,9 @@ public class FadeCanvasGroup : MonoBehaviour {
 	public void Fade (){
 		
 		Hashtable table = new Hashtable ();
-		table.Add("from", (float) from);
-		table.Add("to", (float) to);
-		table.Add("time", (float) tweenDuration);
+		table.Add("from", from);
+		table.Add("to", to);
+		table.Add("time", tweenDuration);
 		// iTween sends each interpolated value to the method named here by message, so renaming it
 		// breaks the fade.
 		table.Add("onupdate", "OnColorUpdated");

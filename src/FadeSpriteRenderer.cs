@@ -20,9 +20,9 @@ public class FadeSpriteRenderer : MonoBehaviour {
 	public void Fade (){
 		
 		Hashtable table = new Hashtable ();
-		table.Add("from", (float) from);
-		table.Add("to", (float) to);
-		table.Add("time", (float) tweenDuration);
+		table.Add("from", from);
+		table.Add("to", to);
+		table.Add("time", tweenDuration);
 		// Each step calls OnColorUpdated by name through iTween.
 		table.Add("onupdate", "OnColorUpdated");
 		

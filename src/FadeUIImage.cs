@@ -22,9 +22,9 @@ public class FadeUIImage : MonoBehaviour {
 	public void Fade (){
 		
 		Hashtable table = new Hashtable ();
-		table.Add("from", (float) from);
-		table.Add("to", (float) to);
-		table.Add("time", (float) tweenDuration);
+		table.Add("from", from);
+		table.Add("to", to);
+		table.Add("time", tweenDuration);
 		// iTween calls this method by name on each step, so it must match OnColorUpdated.
 		table.Add("onupdate", "OnColorUpdated");
 		

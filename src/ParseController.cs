@@ -26,7 +26,7 @@ public class ParseController : MonoBehaviour
 	void Awake(){
 		instance = this;
 		DontDestroyOnLoad(gameObject);
-		deviceId = SystemInfo.deviceUniqueIdentifier.ToString();
+		deviceId = SystemInfo.deviceUniqueIdentifier;
 		uploadTime = 50;
 	}
 

@@ -51,7 +51,7 @@ public class RankingWinController : MonoBehaviour {
 	  myRank = string.Empty;
     myRankText.text = string.Empty;
 
-    myScore = (decimal) 0;
+    myScore = 0;
 
 
 

@@ -69,7 +69,7 @@ public class TapjoyIntegration : object{
 		// setting info
 		TapjoyUnity.Tapjoy.SetAppDataVersion("99999999");
 		// The device unique identifier is used as the Tapjoy user ID.
-		TapjoyUnity.Tapjoy.SetUserID(SystemInfo.deviceUniqueIdentifier.ToString());
+		TapjoyUnity.Tapjoy.SetUserID(SystemInfo.deviceUniqueIdentifier);
 		TapjoyUnity.Tapjoy.SetUserLevel(1);
 		TapjoyUnity.Tapjoy.SetUserFriendCount(0);
 		TapjoyUnity.Tapjoy.SetUserCohortVariable(1,"User");

@@ -27,13 +27,13 @@ public class TimeHelper : ScriptableObject
 		if (time < 60) {
 			return "<1m";
 		} else if (time < 3600) {
-			int min = (int)Mathf.FloorToInt (time / 60);
+			int min = Mathf.FloorToInt (time / 60);
 			return min + "m";
 		}else if (time < 86400) {
-			int hour = (int)Mathf.FloorToInt (time / 3600);
+			int hour = Mathf.FloorToInt (time / 3600);
 			return hour + "h";
 		}else{
-			int day =(int)Mathf.FloorToInt(time / 86400);
+			int day =Mathf.FloorToInt(time / 86400);
 			return day + "d";
 		}
 	}

@@ -7,7 +7,7 @@ using UnityEngine.UI;
 public class UGUITools {
 
 	public static GameObject LoadAndAddChild(GameObject parent, string prefabName) {
-		GameObject obj = (GameObject)Object.Instantiate(Resources.Load<GameObject>(prefabName));
+		GameObject obj = Object.Instantiate(Resources.Load<GameObject>(prefabName));
 		obj.transform.SetParent(parent.transform, false);
 		obj.transform.localPosition = Vector3.zero;
 		obj.transform.localScale = Vector3.one;
