@@ -12,9 +12,7 @@ using UnityEngine;
      /// <returns>アプリのバージョン</returns> 
      public string GetAppVersionName_Android() { 
          AndroidJavaObject _info = GetPackageInfo(); 
-         string _versionName = _info.Get<string>("versionName"); 
-         
-         return _versionName; 
+         return _info.Get<string>("versionName"); 
      } 
      /// <summary> 
      /// PackageInfoクラス取得 
@@ -28,8 +26,6 @@ using UnityEngine;
          AndroidJavaObject _packageManager = _context.Call<AndroidJavaObject>("getPackageManager"); 
          // Looks up this app's own package; the GET_ACTIVITIES flag is read from the Java class,
          // not hard-coded.
-         AndroidJavaObject _packageInfo = _packageManager.Call<AndroidJavaObject>("getPackageInfo",_context.Call<string>("getPackageName"),_packageManager.GetStatic<int>("GET_ACTIVITIES")); 
-          
-         return _packageInfo; 
+         return _packageManager.Call<AndroidJavaObject>("getPackageInfo",_context.Call<string>("getPackageName"),_packageManager.GetStatic<int>("GET_ACTIVITIES")); 
      } 
  } 

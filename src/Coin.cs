@@ -12,8 +12,8 @@ public class Coin : MonoBehaviour {
 	/// <summary>
 	/// Falls at 0.5 world units per second and is destroyed below y = -1.
 	/// </summary>
-	void Update () {			float i = 0.5f;
-		y =  y - Time.deltaTime * i;
+	void Update () {
+		y =  y - Time.deltaTime * 0.5f;
 		transform.position = new Vector3(transform.position.x, y ,0);
 		if (gameObject.transform.position.y < -1) { Destroy (this.gameObject); }
 	

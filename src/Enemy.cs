@@ -183,7 +183,7 @@ public class Enemy : MonoBehaviour {
 		Vector3 targetPos = GameObject.Find("ChoAnchor").transform.localPosition;
 		GameObject chikuwaObj = UGUITools.LoadAndAddChild(PiggyBank.instance.gameObject.transform.parent.gameObject, "chikuwa");
 		chikuwaObj.transform.localPosition = new Vector3(transform.localPosition.x + offset, transform.localPosition.y + 5.0f, 0.0f);
-		var diff = (targetPos - new Vector3(transform.localPosition.x, transform.localPosition.y, transform.localPosition.z)).normalized;
+		var diff = (targetPos - transform.localPosition).normalized;
 		chikuwaObj.transform.rotation = Quaternion.FromToRotation(Vector3.up, diff);
 		iTween.MoveTo(chikuwaObj, iTween.Hash("x", targetPos.x, "y", targetPos.y, "time", 0.15f, "islocal", true, "easetype", iTween.EaseType.linear));
 		yield return new WaitForSeconds(0.15f);

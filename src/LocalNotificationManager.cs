@@ -217,12 +217,11 @@ public class LocalNotificationManager : MonoBehaviour {
 		if (labelSeq < maxNotification) {
 			int id = labelSeq;
 			string title = TextData.MasterByID(65).text;
-			string msg = text;
 			TimeSpan repeatInterval = new TimeSpan (0, 0, 0);
 			// The delay is given in seconds and setDelay takes milliseconds. Example: 300 s
 			// becomes 300000.
 			setsec *= 1000;
-			builder = new Area730.Notifications.NotificationBuilder(id, title, msg);
+			builder = new Area730.Notifications.NotificationBuilder(id, title, text);
 			builder.setAlertOnlyOnce(true).setDelay(setsec)
 				.setSmallIcon("icon_512.png")
 					.setSound(soundName)

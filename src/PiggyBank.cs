@@ -275,9 +275,6 @@ public class PiggyBank : MonoBehaviour {
 
         updateTapItemPrice();
 
-        // tutorial
-        decimal upper = userData.data.clickMakeCount;
-
         int centerCoin = Main.instance.getCenterCoinNo();
         if(oldCenterCoin != centerCoin){
             Main.instance.Housha.SetActive(false);

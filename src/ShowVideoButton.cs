@@ -72,7 +72,7 @@ public class ShowVideoButton : MonoBehaviour {
   }
 
   public void OnClick() {
-    GameObject ShowCMDialog = UGUITools.LoadAndAddChild ( Main.instance.uiroot,  "ShowCMDialog");
+    UGUITools.LoadAndAddChild ( Main.instance.uiroot,  "ShowCMDialog");
 
   }
 

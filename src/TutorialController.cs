@@ -54,8 +54,7 @@ public class TutorialController : MonoBehaviour {
 		if (userData.data.tutoProgress == 41) {
 			userData.data.tutoProgress = 42;
 			tutoObj = UGUITools.LoadAndAddChild (Main.instance.uiroot, "FrontTapGuard");
-			FrontTapGuard _d = tutoObj.GetComponent<FrontTapGuard> ();
-			_d.Setup (2.0f, 50);
+			tutoObj.GetComponent<FrontTapGuard> ().Setup (2.0f, 50);
 		}
 		if (userData.data.tutoProgress == 50) {
 			userData.data.tutoProgress = 51;
