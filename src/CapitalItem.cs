@@ -36,11 +36,10 @@ public class CapitalItem : MonoBehaviour {
 			boughtObj.SetActive (false);
 
 		} else {
-			string s = "";
 			BGImage.sprite = Resources.Load<Sprite> ("Menhera_IF_icon_back");
 			// The sprite name uses the id padded to two digits, for example id 3 gives "..._03b".
-			s = "Money_IF_increase_" + capitalItemData.id.ToString ().PadLeft (2, '0') + "b";
-			FGImage.sprite = Resources.Load<Sprite> (s);
+			string spriteName = "Money_IF_increase_" + capitalItemData.id.ToString ().PadLeft (2, '0') + "b";
+			FGImage.sprite = Resources.Load<Sprite> (spriteName);
 			FGImage.gameObject.SetActive (true);      lockObj.SetActive (false);   badgeObj.SetActive (false);
 			if (userData.data.capitalItemValue [itemLevel] > 1) {
 				boughtObj.SetActive (true);
@@ -69,8 +68,8 @@ public class CapitalItem : MonoBehaviour {
 		if (!userData.data.capitalTutoFlg) {
 			userData.data.capitalTutoFlg = true;
 			UserData.Save ();
-			GameObject obj2 = UGUITools.LoadAndAddChild(Main.instance.uiroot, "CapitalDescriptionWin");//投資説明Win
-			obj2.transform.localPosition = Vector3.zero;
+			GameObject descriptionWin = UGUITools.LoadAndAddChild(Main.instance.uiroot, "CapitalDescriptionWin");//投資説明Win
+			descriptionWin.transform.localPosition = Vector3.zero;
 		}
 	}
 

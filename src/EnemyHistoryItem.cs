@@ -15,8 +15,8 @@ public class EnemyHistoryItem : MonoBehaviour {
 		enemyId = id;
 		// historyTime is stored in seconds; DateTime takes 100 ns ticks, so it is multiplied by
 		// 10,000,000.
-		System.DateTime data = new System.DateTime(historyTime * 10000000);
-		historyDateText.text = data.ToString("MM/dd HH:mm");
+		System.DateTime date = new System.DateTime(historyTime * 10000000);
+		historyDateText.text = date.ToString("MM/dd HH:mm");
 		// The "{0:#,0}" format is applied to the result of toJPNumber, and a minus sign is
 		// prefixed because the value is a loss.
 		damageText.text = "-" + string.Format("{0:#,0}円", NumberFormatHelper.toJPNumber(damage));

@@ -59,9 +59,9 @@ public class LoadPR : MonoBehaviour {
 		
 		// Needs both flags, so the order in which the loads finish does not matter.
 		if (DataLoaded && ImageLoaded){
-			PRTexture schulde = target.GetComponent<PRTexture>();
-			schulde.SetTexture (tex);
-			schulde.SetURL (dist);
+			PRTexture prTexture = target.GetComponent<PRTexture>();
+			prTexture.SetTexture (tex);
+			prTexture.SetURL (dist);
 			target.enabled = blackback.enabled = true;
 		}
 		

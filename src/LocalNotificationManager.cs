@@ -8,12 +8,12 @@ using LitJson;
 /// Schedules Android local reminders whenever the app pauses or quits, and clears them on resume.
 /// </summary>
 public class LocalNotificationManager : MonoBehaviour {
-    private const string NOTICE_LABEL1 = "comingfriend";
-    private const string NOTICE_LABEL2 = "teaset";
-    private const string NOTICE_LABEL3 = "maxlove";
-    private const string NOTICE_LABEL4 = "facilitylove";
-	private const string NOTICE_LABEL5 = "boost";
-	private const string NOTICE_LABEL6 = "comback";
+    private const string NOTICE_COMING_FRIEND = "comingfriend";
+    private const string NOTICE_TEASET = "teaset";
+    private const string NOTICE_MAXLOVE = "maxlove";
+    private const string NOTICE_FACILITY_LOVE = "facilitylove";
+	private const string NOTICE_BOOST = "boost";
+	private const string NOTICE_COMEBACK = "comback";
 
 	/// <summary>
 	/// Only ids 1 to 99 are used; any notices past that in one scheduling pass are dropped.
@@ -85,18 +85,18 @@ public class LocalNotificationManager : MonoBehaviour {
             // from now
             ComeFriend cf = new ComeFriend();
             cf.id = UnityEngine.Random.Range(1, 5);
-            int tmpNxCmSec = nextGComeSec + UnityEngine.Random.Range(300, 21900);
+            int comeSec = nextGComeSec + UnityEngine.Random.Range(300, 21900);
             if (userData.data.comingEnemy == 1 || userData.data.comingEnemy == 2) { // comingEnemy == 0:非売り切れ期間, == 1:販売中, == 2:売り切れ後の陽気な汁, == 3:強制急襲friendDataあり, == 9:陽気な汁でなくそのまま出勤
                 // With comingEnemy set to 1 or 2, the first visitor is comingEnemyKind and arrives
                 // immediately.
                 if (notisetBase.Count == 0)
                 {
-                    tmpNxCmSec = 0;
+                    comeSec = 0;
                     cf.id = userData.data.comingEnemyKind;
                 }
             }
-            nextGComeSec = tmpNxCmSec + FriendData.MasterByID(cf.id).stayTime;
-            cf.nextComeSec = tmpNxCmSec;
+            nextGComeSec = comeSec + FriendData.MasterByID(cf.id).stayTime;
+            cf.nextComeSec = comeSec;
             cf.nextGoBackSec = nextGComeSec;
 
             // 紅茶判定
@@ -115,9 +115,9 @@ public class LocalNotificationManager : MonoBehaviour {
         foreach (ComeFriend cf in notisetBase)
         {
             if (cf.attendTeaSet == 1)     
-                SendNotice(TextData.MasterByID(7).text, cf.nextComeSec, NOTICE_LABEL1, string.Empty);
+                SendNotice(TextData.MasterByID(7).text, cf.nextComeSec, NOTICE_COMING_FRIEND, string.Empty);
             else
-                SendNotice(TextData.MasterByID(6).text, cf.nextComeSec, NOTICE_LABEL1, "se_chime_s.mp3");
+                SendNotice(TextData.MasterByID(6).text, cf.nextComeSec, NOTICE_COMING_FRIEND, "se_chime_s.mp3");
             long[] friendHist = new long[4];
             // History entries hold absolute seconds: arrival, id, departure and the tea flag.
             friendHist[0] = TimeHelper.TickSec() + cf.nextComeSec;
@@ -155,7 +155,7 @@ public class LocalNotificationManager : MonoBehaviour {
             }
         }
         decimal remainCookie = userData.data.currentCookieCount;
-        double debugAutoMakeSpeed = userData.data.autoMakeSpeed * 0.03;
+        double incomePerSec = userData.data.autoMakeSpeed * 0.03;
         bool nokori = false;
         bool noticeadd = false;
 
@@ -178,7 +178,7 @@ public class LocalNotificationManager : MonoBehaviour {
                 }
             }
             else{
-                remainCookie += (decimal)(debugAutoMakeSpeed * 60);
+                remainCookie += (decimal)(incomePerSec * 60);
             }
             // Sends at most one notice, at the first minute the cookies would exceed the target;
             // there is none when no target was found.
@@ -186,7 +186,7 @@ public class LocalNotificationManager : MonoBehaviour {
             {
                 noticeadd = true;
                 Debug.Log("**************** Facility Notice");
-                SendNotice(TextData.MasterByID(9).text, i * 60, NOTICE_LABEL4, string.Empty);
+                SendNotice(TextData.MasterByID(9).text, i * 60, NOTICE_FACILITY_LOVE, string.Empty);
             }
         }
 		
@@ -196,12 +196,12 @@ public class LocalNotificationManager : MonoBehaviour {
         // The boost notice is sent only when the boost becomes available in the future.
         if (nextBoostSec > 0)
         {
-			SendNotice(TextData.MasterByID(10).text, (int)nextBoostSec, NOTICE_LABEL5, string.Empty);
+			SendNotice(TextData.MasterByID(10).text, (int)nextBoostSec, NOTICE_BOOST, string.Empty);
         }
 
         Debug.Log("**************** Comback notice");
 		// The returning reminder always fires 7 days (604800 s) after suspending.
-		SendNotice(TextData.MasterByID(11).text, (60 * 60 * 24 * 7), NOTICE_LABEL6, string.Empty);
+		SendNotice(TextData.MasterByID(11).text, (60 * 60 * 24 * 7), NOTICE_COMEBACK, string.Empty);
         NotifyExist = true;
         
         Debug.Log("################################### suspend currentCookie:" + userData.data.currentCookieCount);

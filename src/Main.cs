@@ -130,13 +130,13 @@ public class Main : MonoBehaviour {
 
 		// 開店済み施設数
 		// 稼げる施設数――それに応じて幸運補正をつける
-		int oC = 0;
+		int openCount = 0;
 		for(int i=0; i<11;i++){
 			if(userData.data.facilitiesLevel[i]>0){
-				oC++;
+				openCount++;
 			}
 		}
-		OpenFacilityCount = oC;
+		OpenFacilityCount = openCount;
 		float ratio = 0f;
 		// Share of the normal offline income a visitor eats, chosen by how many of the 11
 		// facilities are open.
@@ -163,13 +163,13 @@ public class Main : MonoBehaviour {
 		long tickSec = TimeHelper.TickSec();
 
 		// 閉じていた時間（秒）
-		long count = tickSec - userData.data.lastSuspendTime;
+		long closedSec = tickSec - userData.data.lastSuspendTime;
 
 		// 収入予定額
-		decimal netIncome = (decimal)(userData.data.autoMakeSpeed * 0.03) * count;
+		decimal netIncome = (decimal)(userData.data.autoMakeSpeed * 0.03) * closedSec;
 
 		// お客さんがいた時間数
-		long totalEnemyCount = 0;
+		long totalEnemyStayTime = 0;
 		// 収入が食われた予定額
 		decimal totalDamage = 0;
 
@@ -216,7 +216,7 @@ public class Main : MonoBehaviour {
 				userData.data.comingEnemyBackTime = hist [2];
 				userData.data.comingEnemyDamage = (decimal)(stayTime * (userData.data.autoMakeSpeed * 0.03)*ratio);
 				totalDamage += userData.data.comingEnemyDamage;
-				totalEnemyCount += stayTime;
+				totalEnemyStayTime += stayTime;
 
 				
 				DateTime d1 = new DateTime(hist [0] * TimeSpan.TicksPerSecond);
@@ -237,7 +237,7 @@ public class Main : MonoBehaviour {
 		// Visitor time earns nothing, and the damage is taken on top of that. For example, speed
 		// 100 away 1000 s gives 3000. A 200 s visit at ratio 0.6 removes 600, then 360 more, for
 		// 2040 in total.
-		netIncome -= (decimal)(totalEnemyCount*(userData.data.autoMakeSpeed*0.03));
+		netIncome -= (decimal)(totalEnemyStayTime*(userData.data.autoMakeSpeed*0.03));
 		decimal addIncome = netIncome - totalDamage;
 
 		Debug.Log("****************** addIncome:"+addIncome);
@@ -450,17 +450,17 @@ public class Main : MonoBehaviour {
 	/// </summary>
 	public void Calc(){
 		//施設建設完了
-		double tmp = 0;
+		double totalSpeed = 0;
 
-		int oC = 0;
+		int openCount = 0;
 		for (int i = 0; i < 11; i++) {
-			tmp += FacilityData.getSpeed (i, userData.data.facilitiesLevel [i]);
+			totalSpeed += FacilityData.getSpeed (i, userData.data.facilitiesLevel [i]);
 			if(userData.data.facilitiesLevel[i]>0){
-				oC++;
+				openCount++;
 			}
 		}
-		OpenFacilityCount = oC;
-		userData.data.autoMakeSpeed = tmp;
+		OpenFacilityCount = openCount;
+		userData.data.autoMakeSpeed = totalSpeed;
 		UserData.Save ();
 	}
 
@@ -534,21 +534,21 @@ public class Main : MonoBehaviour {
 		// While draining, no income is added. A share of the would-be income is taken from the
 		// current and ranking totals instead. For example, 2.5 × 0.05 gives 0.125 per frame.
 		if (userData.data.comingEnemy == 2) {
-			float kim = 0f;
+			float damageRate = 0f;
 			if(OpenFacilityCount < 6){
-				kim = 0.05f;
+				damageRate = 0.05f;
 			}else if(OpenFacilityCount<8){
-				kim = 0.1f;
+				damageRate = 0.1f;
 			}else if(OpenFacilityCount<10){
-				kim = 0.15f;
+				damageRate = 0.15f;
 			}else{
-				kim = 0.2f;
+				damageRate = 0.2f;
 			}
-			double dm = (double)deltaMake * kim;
-			userData.data.comingEnemyDamage += (decimal)dm;
+			double damage = (double)deltaMake * damageRate;
+			userData.data.comingEnemyDamage += (decimal)damage;
 
-			userData.data.currentCookieCount -= (decimal)dm;
-			userData.data.rankingCookie -= (decimal)dm;
+			userData.data.currentCookieCount -= (decimal)damage;
+			userData.data.rankingCookie -= (decimal)damage;
 			cookieText.color = Color.red;
 		} else {
 			userData.data.currentCookieCount += deltaMake;
@@ -572,8 +572,8 @@ public class Main : MonoBehaviour {
 		// speed per second.
 		foreach (var value in userData.data.capitalItemValue) {
 			if (value > 1) {
-				decimal cms = (decimal)(CapitalItemData.MasterByID (n).speed / (1 / UnityEngine.Time.deltaTime));
-				userData.data.capitalItemValue [n - 1] += cms;
+				decimal growth = (decimal)(CapitalItemData.MasterByID (n).speed / (1 / UnityEngine.Time.deltaTime));
+				userData.data.capitalItemValue [n - 1] += growth;
 			}
 			n++;
 		}
@@ -632,7 +632,7 @@ public class Main : MonoBehaviour {
 
 		StartCoroutine (comeEnemyProcess (false));
 	}
-	IEnumerator comeEnemyProcess(bool resumeFlg){
+	IEnumerator comeEnemyProcess(bool resumed){
 		Debug.Log("******Start Of ComeEnemyProcess");
 		BGMManager.instance.playBGM ("bgm_enemy");
 		GameObject obj = UGUITools.LoadAndAddChild (PiggyBank.instance.gameObject.transform.parent.gameObject, "Enemy");
@@ -677,17 +677,17 @@ public class Main : MonoBehaviour {
 	public void calcDamageByFriend() {
 		// History entry is [appear time, kind, damage truncated to a whole number]. The newest
 		// entry goes first, and only 10 are kept.
-		long[] list = new long[3];
-		list [0] = userData.data.comingEnemyAppearTime;
-		list [1] = userData.data.comingEnemyKind;
-		list [2] = (long)userData.data.comingEnemyDamage;
+		long[] entry = new long[3];
+		entry [0] = userData.data.comingEnemyAppearTime;
+		entry [1] = userData.data.comingEnemyKind;
+		entry [2] = (long)userData.data.comingEnemyDamage;
 		userData.data.lostCookieCount += (long)userData.data.comingEnemyDamage;
 
 		List<long[]> hisList = new List<long[]> ();
 		foreach (var val in userData.data.friendHistory) {
 			hisList.Add (val);
 		}
-		hisList.Insert (0, list);
+		hisList.Insert (0, entry);
 		if (hisList.Count > 10) {
 			hisList.RemoveAt (10);
 		}

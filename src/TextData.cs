@@ -14,9 +14,9 @@ public class TextData
 	{
 		if (Masters != null) return;
 		
-		var repo = Resources.Load<TextAsset>("textData");
+		var txt = Resources.Load<TextAsset>("textData");
 		
-		Masters = LitJson.JsonMapper.ToObject<TextData[]>(repo.text);
+		Masters = LitJson.JsonMapper.ToObject<TextData[]>(txt.text);
 	}
 	
 	public static TextData MasterByID(int id)

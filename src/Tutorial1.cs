@@ -13,7 +13,7 @@ public class Tutorial1 : MonoBehaviour {
 
 	private bool tapCheckStart;
 
-	private decimal tapCount;
+	private decimal lastCookieCount;
 
 	// Use this for initialization
 	void Start () {
@@ -38,11 +38,11 @@ public class Tutorial1 : MonoBehaviour {
 		}
 
 		// Any rise in the count since last frame counts as activity and restarts the idle timer.
-		if(UserData.instance.data.currentCookieCount > tapCount){
+		if(UserData.instance.data.currentCookieCount > lastCookieCount){
 			noOpeTime = 0;
 		}
 
-		tapCount = UserData.instance.data.currentCookieCount;
+		lastCookieCount = UserData.instance.data.currentCookieCount;
 	}
 
 	public void okOnClick(){

@@ -16,7 +16,7 @@ public class Tutorial2 : MonoBehaviour {
 	private float noOpeTime;
 
 	private bool tapCheckStart;
-	private decimal tapCount;
+	private decimal lastClickMakeCount;
 
 	private bool win2Flg;
 
@@ -50,11 +50,11 @@ public class Tutorial2 : MonoBehaviour {
 			 
 		}
 
-		if(UserData.instance.data.clickMakeCount > tapCount){
+		if(UserData.instance.data.clickMakeCount > lastClickMakeCount){
 			noOpeTime = 0;
 		}
 		
-		tapCount = UserData.instance.data.clickMakeCount;
+		lastClickMakeCount = UserData.instance.data.clickMakeCount;
 	}
 
 	IEnumerator Win2OpenProc(){

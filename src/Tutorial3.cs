@@ -14,7 +14,7 @@ public class Tutorial3 : MonoBehaviour {
 	
 	private bool tapCheckStart;
 
-	private decimal tapCount;
+	private decimal lastClickMakeCount;
 
 	// Use this for initialization
 	void Start () {
@@ -31,11 +31,11 @@ public class Tutorial3 : MonoBehaviour {
 			Allow.SetActive(false);
 		}
 
-		if(UserData.instance.data.clickMakeCount > tapCount){
+		if(UserData.instance.data.clickMakeCount > lastClickMakeCount){
 			noOpeTime = 0;
 		}
 
-		tapCount = UserData.instance.data.clickMakeCount;
+		lastClickMakeCount = UserData.instance.data.clickMakeCount;
 	}
 
 	public void OnClick(){

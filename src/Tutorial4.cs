@@ -16,7 +16,7 @@ public class Tutorial4 : MonoBehaviour {
 	private float noOpeTime;
 
 	private bool tapCheckStart;
-	private decimal tapCount;
+	private decimal lastCookieCount;
 
 	// Use this for initialization
 	void Start () {
@@ -34,11 +34,11 @@ public class Tutorial4 : MonoBehaviour {
 			Allow.SetActive(false);
 		}
 
-		if(UserData.instance.data.currentCookieCount > tapCount){
+		if(UserData.instance.data.currentCookieCount > lastCookieCount){
 			noOpeTime = 0;
 		}
 		
-		tapCount = UserData.instance.data.currentCookieCount;
+		lastCookieCount = UserData.instance.data.currentCookieCount;
 	}
 
 	/// <summary>
