@@ -15,7 +15,7 @@ public class EnemyHistoryItem : MonoBehaviour {
 		enemyId = id;
 		// historyTime is stored in seconds; DateTime takes 100 ns ticks, so it is multiplied by
 		// 10,000,000.
-		System.DateTime date = new System.DateTime(historyTime * 10000000);
+		System.DateTime date = new System.DateTime(historyTime * System.TimeSpan.TicksPerSecond);
 		historyDateText.text = date.ToString("MM/dd HH:mm");
 		// The "{0:#,0}" format is applied to the result of toJPNumber, and a minus sign is
 		// prefixed because the value is a loss.

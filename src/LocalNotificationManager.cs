@@ -130,9 +130,9 @@ public class LocalNotificationManager : MonoBehaviour {
             if(cf.attendTeaSet == 1) friendHist[2] = friendHist[0];
             friendHistTemp.Add(friendHist);
 
-            DateTime nowdt = new DateTime(TimeHelper.TickSec() * 10000000);
-            DateTime comedt = new DateTime(friendHist[0] * 10000000);
-            DateTime backdt = new DateTime(friendHist[2] * 10000000);
+            DateTime nowdt = new DateTime(TimeHelper.TickSec() * TimeSpan.TicksPerSecond);
+            DateTime comedt = new DateTime(friendHist[0] * TimeSpan.TicksPerSecond);
+            DateTime backdt = new DateTime(friendHist[2] * TimeSpan.TicksPerSecond);
 
             Debug.Log("HistoryTemp:" +comedt + " ### " + friendHist[1] + " ### " + backdt + " ### " + friendHist[3]);
             Debug.Log(cf.ToString());
@@ -231,7 +231,7 @@ public class LocalNotificationManager : MonoBehaviour {
 			return;
 		}
 
-        DateTime dt = new DateTime((TimeHelper.TickSec() +setsec) * 10000000);
+        DateTime dt = new DateTime((TimeHelper.TickSec() +setsec) * TimeSpan.TicksPerSecond);
         Debug.Log("SendNotice " + text + ", " + setsec + "   " + dt + ", " + label);
     }
 

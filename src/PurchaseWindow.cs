@@ -28,19 +28,19 @@ public class PurchaseWindow : MonoBehaviour {
     Debug.Log("Purchase"+ v +"Button On Click");
     switch(v) {
       case 0:
-      PurchaseController.instance.PurchaseProcess ("zenrotro_moneyclicker_crystal_001");
+      PurchaseController.instance.PurchaseProcess (PurchaseController.CRYSTAL_1);
       break;
       case 1:
-      PurchaseController.instance.PurchaseProcess ("zenrotro_moneyclicker_crystal_002");
+      PurchaseController.instance.PurchaseProcess (PurchaseController.CRYSTAL_2);
       break;
       case 2:
-      PurchaseController.instance.PurchaseProcess ("zenrotro_moneyclicker_crystal_003");
+      PurchaseController.instance.PurchaseProcess (PurchaseController.CRYSTAL_3);
       break;
       case 3:
-      PurchaseController.instance.PurchaseProcess ("zenrotro_moneyclicker_crystal_004");
+      PurchaseController.instance.PurchaseProcess (PurchaseController.CRYSTAL_4);
       break;
       case 4:
-      PurchaseController.instance.PurchaseProcess ("zenrotro_moneyclicker_crystal_005");
+      PurchaseController.instance.PurchaseProcess (PurchaseController.CRYSTAL_5);
       break;
       default:
       break;

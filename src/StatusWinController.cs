@@ -34,7 +34,7 @@ public class StatusWinController : MonoBehaviour {
 
 		// firstCookieTime is stored in whole seconds; DateTime ticks are 100 ns, so seconds times
 		// 10,000,000 gives ticks, e.g. 60 becomes 600,000,000 ticks.
-		System.DateTime time = new System.DateTime(userData.data.firstCookieTime*10000000);
+		System.DateTime time = new System.DateTime(userData.data.firstCookieTime*System.TimeSpan.TicksPerSecond);
 		firstCookieTimeText.text = time.ToString("yyyy/MM/dd HH:mm:ss");
 		maxCookieText.text = string.Format("{0:#,0}",(ulong)userData.data.maxCookie);
 		totalClickMakeCountText.text = string.Format("{0:#,0}",(ulong)userData.data.totalClickMakeCount);

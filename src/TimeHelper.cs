@@ -12,11 +12,11 @@ public class TimeHelper : ScriptableObject
 	/// Whole seconds on the local DateTime tick scale (10,000,000 ticks per second), not Unix time.
 	/// </summary>
 	public static long TickSec(){
-		return DateTime.Now.Ticks / 10000000;
+		return DateTime.Now.Ticks / TimeSpan.TicksPerSecond;
 	}
 
 	public static long TickSec(DateTime time){
-		return time.Ticks / 10000000;
+		return time.Ticks / TimeSpan.TicksPerSecond;
 	}
 
 	/// <summary>
