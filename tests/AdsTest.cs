@@ -6,7 +6,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-// Issue 9: ads, crystal purchases, share boost, review, credits and menus, after the tutorial.
+// Ads, crystal purchases, share boost, review, credits and menus, after the tutorial.
 public class AdsTest : GameTest {
 	static UserData.StoredData D { get { return UserData.instance.data; } }
 	static long Now { get { return TimeHelper.TickSec(); } }

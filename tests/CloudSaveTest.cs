@@ -8,7 +8,7 @@ using Player;
 using UnityEngine;
 using Xunit;
 
-// Issue 8: the cloud save: ParseController's backup every minute, the restore on a new phone, the delete.
+// The cloud save: ParseController's backup every minute, the restore on a new phone, the delete.
 public class CloudSaveTest : GameTest {
 	static ParseObject Record(string device) {
 		return ParseObject.GetQuery("UserData").WhereEqualTo("UniqueKey", device).FirstOrDefaultAsync().Result;

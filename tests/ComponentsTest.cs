@@ -12,7 +12,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-// Issue 10: the scene components and helpers, each held by a bare scene "T" of the engine stand-in.
+// The scene components and helpers, each held by a bare scene "T" of the engine stand-in.
 public class ComponentsTest : GameTest, IDisposable {
 	const float Dt = Player.Host.FixedDt;
 	readonly IWebProxy proxy = HttpClient.DefaultProxy;

@@ -1,7 +1,7 @@
 using System.Linq;
 using Xunit;
 
-// Issue 2: the master data that Main.Awake loads comes from src/Resources through Resources.Load and LitJson.
+// The master data that Main.Awake loads comes from src/Resources through Resources.Load and LitJson.
 public class MasterDataTest : GameTest {
 	[Fact]
 	public void MastersLoadWithTheIdsTheCodeAsksFor() {

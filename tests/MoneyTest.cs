@@ -4,7 +4,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-// Issue 4: the money jobs, on a save past the tutorial, through the Player's commands.
+// The money jobs, on a save past the tutorial, through the Player's commands.
 public class MoneyTest : GameTest {
 	const string Shop = "click BottomButtonController OnClickBtn1 1";
 

@@ -10,7 +10,7 @@ using Player;
 using UnityEngine;
 using Xunit;
 
-// Issue 7: the game server stand-in (a process on a free port, reached through the proxy): the ranking
+// The game server stand-in (a process on a free port, reached through the proxy): the ranking
 // window, the score upload, the error window, the reset.
 public class RankingTest : GameTest, IDisposable {
 	const string Api = "http://game-server.example/moneyclicker/Ranking/";

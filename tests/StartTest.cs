@@ -3,7 +3,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// Issue 3: the start from scene Init to Main, a tap on the coin, and a saved game that continues.
+// The start from scene Init to Main, a tap on the coin, and a saved game that continues.
 public class StartTest : GameTest {
 	static UserData.StoredData D { get { return UserData.instance.data; } }
 

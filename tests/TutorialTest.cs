@@ -2,7 +2,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// Issue 6: the tutorial from the first start to its end, the fever tutorial and Tutorial6, through the Player's commands.
+// The tutorial from the first start to its end, the fever tutorial and Tutorial6, through the Player's commands.
 public class TutorialTest : GameTest {
 	static UserData.StoredData D { get { return UserData.instance.data; } }
 

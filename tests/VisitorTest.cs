@@ -6,7 +6,7 @@ using UnityEngine;
 using Player;
 using Xunit;
 
-// Issue 5: visitors and time away, on a save past the tutorial.
+// Visitors and time away, on a save past the tutorial.
 public class VisitorTest : GameTest {
 	static UserData.StoredData D { get { return UserData.instance.data; } }
 
